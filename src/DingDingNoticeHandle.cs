@@ -57,7 +57,7 @@ namespace Jalrano.Notice
             string sign = SignKey(secret, time);
             // Token, timestamp and sign go in the query string; the sign is already URL-encoded by
             // SignKey.
-            var client = new RestClient("https://oapi.dingtalk.com/robot/send?access_token=" + accesstoken + "&timestamp=" + time + "&sign=" + sign);
+            var client = new RestClient(config.Url + "?access_token=" + accesstoken + "&timestamp=" + time + "&sign=" + sign);
             // Minus one disables the client timeout, so a stalled request blocks the caller.
             client.Timeout = -1;
             var request = new RestRequest(Method.POST);

@@ -45,7 +45,7 @@ namespace Jalrano.Notice
             string key = config.Key;
 
             // The key is appended unescaped, so it must already be URL-safe.
-            var client = new RestClient("https://qyapi.weixin.qq.com/cgi-bin/webhook/send?key=" + key);
+            var client = new RestClient(config.Url + "?key=" + key);
             client.Timeout = -1;
             var request = new RestRequest(Method.POST);
             request.AddHeader("Content-Type", "application/json");

@@ -7,5 +7,9 @@ namespace Jalrano.Notice.Models
     {
         public string Secret { get; set; }
         public string AccessToken { get; set; }
+        /// <summary>
+        /// The robot's send address; the query string is added by the handle.
+        /// </summary>
+        public string Url { get; set; } = "https://oapi.dingtalk.com/robot/send";
     }
 }

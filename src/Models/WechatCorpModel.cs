@@ -21,6 +21,11 @@ namespace Jalrano.Notice.Models
         /// </summary>
         public string Key { get; set; }
 
+        /// <summary>
+        /// The webhook's send address; the handle adds the key.
+        /// </summary>
+        public string Url { get; set; } = "https://qyapi.weixin.qq.com/cgi-bin/webhook/send";
+
         public WXWorkNoticeConfig()
         {
         }
