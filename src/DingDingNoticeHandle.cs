@@ -66,8 +66,12 @@ namespace Jalrano.Notice
                 "application/json",
                 Utility.JsonExtend.ToJson(content),
                 ParameterType.RequestBody);
-            // The response is not inspected, so a rejected send raises nothing here.
             IRestResponse response = client.Execute(request);
+            // A transport error, an HTTP error or a non-zero errcode in the reply fails the send.
+            if (!response.IsSuccessful || (int?)Utility.JsonExtend.ToJObject(response.Content)["errcode"] != 0)
+            {
+                throw new Exception(" dingding send failed: " + (response.ErrorMessage ?? response.Content));
+            }
         }
 
         /// <summary>

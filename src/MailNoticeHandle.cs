@@ -98,8 +98,9 @@ namespace Jalrano.Notice
             {
                 clent.Credentials = new NetworkCredential(config.Account, config.Password);
                 // Credentials are set first; turning on default credentials afterwards makes the
-                // client use those instead of the account and password.
-                if (mailmodel.UseDefaultCredentials.HasValue)
+                // client use those instead of the account and password. False is not set, as on
+                // some runtimes setting it clears the account and password.
+                if (mailmodel.UseDefaultCredentials == true)
                 {
                     clent.UseDefaultCredentials = mailmodel.UseDefaultCredentials.Value;
                 }

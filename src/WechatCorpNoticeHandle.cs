@@ -50,8 +50,12 @@ namespace Jalrano.Notice
             var request = new RestRequest(Method.POST);
             request.AddHeader("Content-Type", "application/json");
             request.AddParameter("application/json", JsonConvert.SerializeObject(content), ParameterType.RequestBody);
-            // The response is ignored, so a failed send raises nothing here.
             IRestResponse response = client.Execute(request);
+            // A transport error, an HTTP error or a non-zero errcode in the reply fails the send.
+            if (!response.IsSuccessful || (int?)Utility.JsonExtend.ToJObject(response.Content)["errcode"] != 0)
+            {
+                throw new Exception(" wechat send failed: " + (response.ErrorMessage ?? response.Content));
+            }
         }
     }
 }

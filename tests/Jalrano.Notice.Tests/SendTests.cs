@@ -23,7 +23,7 @@ namespace Jalrano.Notice.Tests
         }
 
         [Fact]
-        public void DingDing_SignedTextArrives_MessageConfigWins()
+        public void DingDing_SignedTextArrives_MessageConfigWins_RefusalThrows()
         {
             string url = "http://127.0.0.1:" + FreePort() + "/robot/send";
             using var robot = new DingTalkRobotStub(url, "token", "secret");
@@ -35,11 +35,12 @@ namespace Jalrano.Notice.Tests
             });
 
             service.Send(new Models.DingDingInfoModel { Content = "你好" });
-            service.Send(new Models.DingDingInfoModel
+            // The robot refuses the other token, and the send fails with its errcode.
+            Assert.Contains("300001", Assert.Throws<System.Exception>(() => service.Send(new Models.DingDingInfoModel
             {
                 Content = "own",
                 Config = new Models.DingDingNoticeConfig { Url = url, AccessToken = "other", Secret = "secret" },
-            });
+            })).Message);
 
             var received = robot.Received.ToArray();
             Assert.Equal(2, received.Length);
@@ -75,7 +76,7 @@ namespace Jalrano.Notice.Tests
         }
 
         [Fact]
-        public void WorkWeChat_TextArrivesWithKey()
+        public void WorkWeChat_TextArrivesWithKey_FailureThrows()
         {
             string url = "http://127.0.0.1:" + FreePort() + "/cgi-bin/webhook/send";
             using var webhook = new WeComWebhookStub(url, "key");
@@ -90,6 +91,12 @@ namespace Jalrano.Notice.Tests
             var received = Assert.Single(webhook.Received);
             Assert.True(received.Matched["key"]);
             Assert.Equal("你好", received.Content);
+
+            // A refused key and an unreachable webhook both fail the send.
+            var wrongKey = new Models.WXWorkNoticeConfig { Url = url, Key = "other" };
+            var unreachable = new Models.WXWorkNoticeConfig { Url = "http://127.0.0.1:" + FreePort() + "/cgi-bin/webhook/send", Key = "key" };
+            Assert.Contains("93000", Assert.Throws<System.Exception>(() => service.Send(new Models.WechatCorpModel { Content = "x", Config = wrongKey })).Message);
+            Assert.Throws<System.Exception>(() => service.Send(new Models.WechatCorpModel { Content = "x", Config = unreachable }));
         }
     }
 }
