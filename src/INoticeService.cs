@@ -5,6 +5,6 @@ namespace Jalrano.Notice
         /// <summary>
         /// Throws for SMS and unknown types.
         /// </summary>
-        void Send(Models.BaseInfoModel dingDingInfoModel);
+        void Send(Models.BaseInfoModel baseInfoModel);
     }
 }

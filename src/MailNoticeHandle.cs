@@ -13,10 +13,10 @@ namespace Jalrano.Notice
         private readonly Models.MailInfoModel mailmodel;
         private readonly Models.JalranoNoticeConfig noticeConfig;
 
-        public MailNoticeHandle(Models.JalranoNoticeConfig noticeConfig, Models.MailInfoModel ddingmodel)
+        public MailNoticeHandle(Models.JalranoNoticeConfig noticeConfig, Models.MailInfoModel mailmodel)
         {
             this.noticeConfig = noticeConfig;
-            this.mailmodel = ddingmodel;
+            this.mailmodel = mailmodel;
         }
 
         /// <summary>
@@ -94,28 +94,28 @@ namespace Jalrano.Notice
             mailMessage.SubjectEncoding = mailmodel.Encoding;
             mailMessage.BodyEncoding = mailmodel.Encoding;
             // Disposing the client closes the SMTP connection after the single send.
-            using (var clent = new SmtpClient(config.Host, config.Port))
+            using (var client = new SmtpClient(config.Host, config.Port))
             {
-                clent.Credentials = new NetworkCredential(config.Account, config.Password);
+                client.Credentials = new NetworkCredential(config.Account, config.Password);
                 // Credentials are set first; turning on default credentials afterwards makes the
                 // client use those instead of the account and password. False is not set, as on
                 // some runtimes setting it clears the account and password.
                 if (mailmodel.UseDefaultCredentials == true)
                 {
-                    clent.UseDefaultCredentials = mailmodel.UseDefaultCredentials.Value;
+                    client.UseDefaultCredentials = mailmodel.UseDefaultCredentials.Value;
                 }
 
                 // Unset options keep the SmtpClient defaults.
                 if (mailmodel.EnableSsl.HasValue)
                 {
-                    clent.EnableSsl = mailmodel.EnableSsl.Value;
+                    client.EnableSsl = mailmodel.EnableSsl.Value;
                 }
 
                 if (mailmodel.Timeout.HasValue)
                 {
-                    clent.Timeout = mailmodel.Timeout.Value;
+                    client.Timeout = mailmodel.Timeout.Value;
                 }
-                clent.Send(mailMessage);
+                client.Send(mailMessage);
             }
         }
     }

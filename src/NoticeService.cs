@@ -42,8 +42,8 @@ namespace Jalrano.Notice
                     // Direct casts throw InvalidCastException if Type does not match the model
                     // class.
                     var mailmodel = (Models.MailInfoModel)baseInfoModel;
-                    MailNoticeHandle mailDingDingNoticeHandle = new MailNoticeHandle(config, mailmodel);
-                    mailDingDingNoticeHandle.Handle();
+                    MailNoticeHandle mailNoticeHandle = new MailNoticeHandle(config, mailmodel);
+                    mailNoticeHandle.Handle();
                     break;
 
                 case Models.NoticType.WorkWeChat:
