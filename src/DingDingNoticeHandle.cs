@@ -44,20 +44,17 @@ namespace Jalrano.Notice
 
         public override void Handle()
         {
-            string contnet = ddingmodel.Content;
             var config = GetConfig();
             if (config == null)  throw new ArgumentNullException(" dingding config is  null");
 
-            string secret = config.Secret;
-            string accesstoken = config.AccessToken;
-            var content = new { msgtype = "text", text = new { content = contnet } };
+            var content = new { msgtype = "text", text = new { content = ddingmodel.Content } };
             // Millisecond timestamp (level 2); the same string is both signed and sent, so they
             // must stay identical.
             string time = Utility.UnixTimeUtil.DtToUnix(System.DateTime.Now, 2);
-            string sign = SignKey(secret, time);
+            string sign = SignKey(config.Secret, time);
             // Token, timestamp and sign go in the query string; the sign is already URL-encoded by
             // SignKey.
-            var client = new RestClient(config.Url + "?access_token=" + accesstoken + "&timestamp=" + time + "&sign=" + sign);
+            var client = new RestClient(config.Url + "?access_token=" + config.AccessToken + "&timestamp=" + time + "&sign=" + sign);
             // Minus one disables the client timeout, so a stalled request blocks the caller.
             client.Timeout = -1;
             var request = new RestRequest(Method.POST);

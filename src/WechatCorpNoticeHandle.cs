@@ -42,10 +42,9 @@ namespace Jalrano.Notice
             var content = new { msgtype = "text", text = new { content = wechatCorp.Content } };
             var config = GetConfig();
             if (config == null) throw new ArgumentNullException(" dingding config is  null");
-            string key = config.Key;
 
             // The key is appended unescaped, so it must already be URL-safe.
-            var client = new RestClient(config.Url + "?key=" + key);
+            var client = new RestClient(config.Url + "?key=" + config.Key);
             client.Timeout = -1;
             var request = new RestRequest(Method.POST);
             request.AddHeader("Content-Type", "application/json");

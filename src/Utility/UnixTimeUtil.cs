@@ -36,11 +36,11 @@ namespace Jalrano.Notice.Utility
             long unix;
             if (lv == 1)
             {
-                unix = (offset).ToUnixTimeSeconds();
+                unix = offset.ToUnixTimeSeconds();
             }
             else
             {
-                unix = (offset).ToUnixTimeMilliseconds();
+                unix = offset.ToUnixTimeMilliseconds();
             }
             return unix.ToString();
         }
